@@ -11,10 +11,9 @@ public class HeroAI : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-
+		anim = (tk2dSpriteAnimator)gameObject.GetComponent("tk2dSpriteAnimator");
     }
 	void onHappy(){
-		// anim is never assigned in the shown code.
 		anim.Play("win");
 		GameObject castle = (GameObject)Instantiate(Resources.Load("castle_flame"));
 		castle.transform.parent = gameObject.transform;

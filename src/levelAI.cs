@@ -14,6 +14,8 @@ public class levelAI : MonoBehaviour
 		// Assigned after setKeysOnStart, which therefore runs on this instance directly rather
 		// than through instanse.
 		levelAI.instanse = this;
+		this.scoreObj = GameObject.Find("scoreObj");
+		this.txt = (tk2dTextMesh)this.scoreObj.GetComponent("tk2dTextMesh");
 		this.hideRe();
 		GameObject[] salutes = GameObject.FindGameObjectsWithTag("salut");
 		foreach (GameObject salute in salutes)

@@ -1,7 +1,0 @@
-using UnityEngine;
-
-/// <summary>
-/// Has no members.
-/// </summary>
-public class inAppAI : MonoBehaviour {
-}
