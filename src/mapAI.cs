@@ -295,8 +295,8 @@ public class mapAI : MonoBehaviour {
 		goC.SetActive(true);
 		Vector3 ov = GameObject.Find("CC").transform.Find("Korona").gameObject.transform.position;
 		Vector3 kv = GameObject.Find("CC").transform.Find("Key").gameObject.transform.position;
-		TweenPosition.Begin(goK.gameObject,0.8f,ov);
-		TweenPosition.Begin(goC.gameObject,0.8f,kv);
+		TweenPosition.Begin(goK.gameObject,0.8f,kv);
+		TweenPosition.Begin(goC.gameObject,0.8f,ov);
 		Invoke("onAnimF1",0.8f);
 	}
 	void onAnimF1(){

@@ -170,6 +170,7 @@ public class MapTests : GameTest
 		Assert.True(Shown("Center/Key_F"));
 		Engine.Run(1.1f);
 		Assert.False(Shown("Center/Key_F") || Shown("Center/Korona_F"));
+		Assert.Equal((Pos("Key").x, Pos("Korona").x), (At("Center/Key_F").transform.position.x, At("Center/Korona_F").transform.position.x));
 		Assert.Equal(("93", "36"), (Text("TextKey"), Text("TextCrown")));
 	}
 
