@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class simpleButton : MonoBehaviour {
 	public static bool bPause;
-	public static int page = 1;
+	public static int page;
 	void onUnPause () {
 		bPause = false;
 		Time.timeScale = 1;

@@ -213,7 +213,7 @@ public class LevelTests : GameTest
 		Engine.Run(0.5f);
 		Assert.Equal(0f, blade.transform.localEulerAngles.z);
 		Engine.Touch("coins", "Btn_Mel");
-		Engine.Touch("hero", "Btn_Mel");
+		Engine.Touch("part", "Btn_Mel");
 		Assert.Equal(-1.7f, GameObject.Find("Btn_Mel").transform.localPosition.y, 3);
 		Engine.Run(0.5f);
 		Assert.True(blade.GetComponent<Rigidbody>().isKinematic);
