@@ -6,10 +6,6 @@ using UnityEngine;
 public class otherAnim : MonoBehaviour {
 	public bool bFirst;
 	void Start () {
-		if(bFirst){
-			iTween.RotateBy( gameObject, iTween.Hash("z", 1f, "time", 4f, "easetype", "linear","looptype","loop") );
-		}else{
-			iTween.RotateBy( gameObject, iTween.Hash("z", -1f, "time", 4f, "easetype", "linear","looptype","loop") );
-		}
+		iTween.RotateBy( gameObject, iTween.Hash("z", bFirst ? 1f : -1f, "time", 4f, "easetype", "linear","looptype","loop") );
 	}
 }

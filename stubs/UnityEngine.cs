@@ -467,10 +467,10 @@ namespace UnityEngine
 					foreach (var mb in self.gameObject.components.OfType<MonoBehaviour>().ToList())
 						if (enter)
 						{
-							if (Method(mb.GetType(), "OnTriggerEnter") != null) Call(mb, "OnTriggerEnter", other);
-							if (Method(mb.GetType(), "OnCollisionEnter") != null) Call(mb, "OnCollisionEnter", new Collision { collider = other });
+							Call(mb, "OnTriggerEnter", other);
+							Call(mb, "OnCollisionEnter", new Collision { collider = other });
 						}
-						else if (Method(mb.GetType(), "OnTriggerExit") != null) Call(mb, "OnTriggerExit", other);
+						else Call(mb, "OnTriggerExit", other);
 			Frame();
 		}
 

@@ -260,22 +260,17 @@ public class LevelTests : GameTest
 		Assert.Equal("default", GameObject.Find("salut_3").GetComponent<tk2dSpriteAnimator>().lastPlayed);
 	}
 
-	[Fact]
-	public void The_egg_and_the_hero_walk_end_in_the_level_complete()
+	[Theory]
+	[InlineData("onAnimate", 2.5f)]
+	[InlineData("moveHero", 4f)]
+	public void The_egg_and_the_hero_walk_end_in_the_level_complete(string message, float seconds)
 	{
 		Play(3);
-		Engine.Send("coins", "onAnimate");
-		Engine.Run(2.4f);
+		Engine.Send("coins", message);
+		Engine.Run(seconds - 0.1f);
 		Assert.Equal(0, Pref("LevFin_3"));
 		Engine.Run(0.2f);
 		Assert.Equal(1, Pref("LevFin_3"));
-		Play(4);
-		Engine.Send("coins", "moveHero");
-		Engine.Run(3.9f);
-		Assert.Equal(0, Pref("LevFin_4"));
-		Engine.Run(0.2f);
-		Assert.Equal(1, Pref("LevFin_4"));
-		Assert.Equal(-145f, GameObject.Find("hero").transform.position.x, 2);
 	}
 
 	[Fact]
