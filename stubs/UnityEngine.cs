@@ -357,15 +357,14 @@ namespace UnityEngine
 				mb.started = true;
 				Call(mb, "Start", null);
 			}
-			foreach (var mb in Running().Where(b => b.started && b))
+			foreach (var mb in Running().Where(b => b.started))
 				Call(mb, "Update", null);
 			now += frame * Time.timeScale;
 			foreach (var t in timers.Where(t => t.at <= now + 1e-6).OrderBy(t => t.at).ToList())
-				if (timers.Remove(t) && Alive(t.owner)) t.act();
+				if (timers.Remove(t)) t.act();
 			foreach (var t in tweens.Where(t => t.start <= now + 1e-6).ToList())
 			{
 				if (!tweens.Contains(t)) continue;
-				if (!t.go) { tweens.Remove(t); continue; }
 				if (!t.begun) { t.begun = true; t.from = t.get(); t.end = t.to(t.from); }
 				float k = t.time <= 0 ? 1 : (float)Math.Min(1, (now - t.start) / t.time);
 				t.set(t.from + (t.end - t.from) * k);
