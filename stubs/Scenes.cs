@@ -18,6 +18,7 @@ public static class Scenes
 
 	static tk2dButton Button(GameObject go, GameObject target, string message)
 	{
+		go.AddComponent<BoxCollider>();
 		var button = go.AddComponent<tk2dButton>();
 		button.targetObject = target;
 		button.messageName = message;
@@ -203,7 +204,6 @@ public static class Scenes
 		}
 		var box = Obj("box", root, true, 45);
 		box.AddComponent<destroyAI>();
-		box.AddComponent<BoxCollider>();
 		box.AddComponent<Animation>();
 		Button(box, box, "onClickBox");
 		Obj("Melnica_Btn_1", root, true, 50, 10).AddComponent<melAI>();

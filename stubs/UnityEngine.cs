@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine), which can't be had here: a plain, headless stand-in,
 // not an engine. No physics, rendering or sound; only the members that the scripts, the scenes and
-// the host call, with the rules of shared/DESIGN.md. Engine, at the bottom, is the host's side:
-// the frame loop, taps, touches and scene loading.
+// the host call. Engine, at the bottom, is the host's side: the frame loop, taps, touches and scene
+// loading.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -441,12 +441,15 @@ namespace UnityEngine
 
 		static GameObject Named(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
-		/// <summary>A player's tap: the mouse button comes up this frame, and an enabled tk2dButton sends its message.</summary>
+		/// <summary>A player's tap: the mouse button comes up this frame, and an enabled tk2dButton sends
+		/// its message if its object has an enabled collider for the tap to hit.</summary>
 		public static void Tap(string name)
 		{
-			var button = Named(name).GetComponent<tk2dButton>();
+			var go = Named(name);
+			var button = go.GetComponent<tk2dButton>();
+			var collider = go.GetComponent<Collider>();
 			tapped = true;
-			if (button != null && button.enabled) button.targetObject.SendMessage(button.messageName);
+			if (button != null && button.enabled && collider != null && collider.enabled) button.targetObject.SendMessage(button.messageName);
 			Frame();
 		}
 

@@ -185,7 +185,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void A_box_breaks_on_a_tap_unless_paused()
+	public void A_box_breaks_on_one_tap_unless_paused()
 	{
 		Play(3);
 		var box = GameObject.Find("box");
@@ -200,6 +200,11 @@ public class LevelTests : GameTest
 		Assert.Null(box.GetComponent<BoxCollider>());
 		Assert.Equal("Cyst_crash", box.GetComponent<Animation>().lastPlayed);
 		Assert.Contains(Heard(), new[] { "Cust1", "Cust2" });
+		box.GetComponent<Animation>().lastPlayed = null;
+		GameObject.Find("music").GetComponent<AudioSource>().lastPlayed = null;
+		Engine.Tap("box");
+		Assert.Null(box.GetComponent<Animation>().lastPlayed);
+		Assert.Null(Heard());
 		Engine.Send("box", "onDestroyObj");
 		Assert.Null(GameObject.Find("box"));
 	}

@@ -34,7 +34,8 @@ static class Program
 	{
 		var text = go.GetComponent<tk2dTextMesh>();
 		Console.WriteLine(indent + go.name + (go.activeSelf ? "" : " (inactive)") + " at " + go.transform.position
-			+ " scale " + go.transform.localScale + (text != null ? " text \"" + text.text + "\"" : ""));
+			+ " scale " + go.transform.localScale + " turned " + go.transform.localEulerAngles.z.ToString("0.#", CultureInfo.InvariantCulture)
+			+ (text != null ? " text \"" + text.text + "\"" : ""));
 		foreach (Transform child in go.transform) Show(child.gameObject, indent + "  ");
 	}
 
