@@ -53,24 +53,26 @@ static class Program
 			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
+			string rest = string.Join(" ", w.Skip(1));
 			try
 			{
 				switch (w[0])
 				{
-					case "tap": Engine.Tap(string.Join(" ", w.Skip(1))); break;
+					case "tap": Engine.Tap(rest); break;
 					case "hit": Engine.Touch(w[1], w[2]); break;
 					case "leave": Engine.Touch(w[1], w[2], false); break;
 					case "send": Engine.Send(w[1], w[2]); break;
 					case "move": Engine.Move(w[1], new Vector3(Number(w[2]), Number(w[3]), Number(w[4]))); break;
 					case "wait": Engine.Run(Number(w[1])); break;
 					case "load":
-						if (Array.IndexOf(Scenes.names, w[1]) < 0) throw new ArgumentException("scenes: " + string.Join(", ", Scenes.names));
-						Engine.LoadScene(Array.IndexOf(Scenes.names, w[1]));
+						int scene = Array.IndexOf(Scenes.names, w[1]);
+						if (scene < 0) throw new ArgumentException("scenes: " + string.Join(", ", Scenes.names));
+						Engine.LoadScene(scene);
 						Engine.Frame();
 						break;
 					case "show":
-						var go = GameObject.Find(string.Join(" ", w.Skip(1)));
-						if (go) Show(go, "  "); else Console.WriteLine("  no active object " + string.Join(" ", w.Skip(1)));
+						var go = GameObject.Find(rest);
+						if (go) Show(go, "  "); else Console.WriteLine("  no active object " + rest);
 						break;
 					case "prefs":
 						foreach (string saved in File.Exists(prefs) ? File.ReadAllLines(prefs) : new string[0]) Console.WriteLine("  " + saved);
