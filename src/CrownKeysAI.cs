@@ -197,19 +197,17 @@ public class CrownKeysAI : MonoBehaviour {
 	}
 	/// <summary>
 	/// On load, locks already opened show as open and are destroyed. Once LockNum reaches 7, every
-	/// lock except lock 1 is shown open.
+	/// lock is shown open.
 	/// </summary>
 	void CheckLocks(){
 		int lock1 = PlayerPrefs.GetInt("LockNum");
 		
 		if (lock1 >= 7) {
 			
-			if(NumLock!=1){
-				GameObject curLock=GameObject.Find("Lock_"+NumLock);
-				curLock.transform.Find("Open").gameObject.SetActive(true);
-				curLock.transform.Find("CloudAnim").gameObject.SetActive(false);
-				Destroy (this.gameObject);
-			}
+			GameObject curLock=GameObject.Find("Lock_"+NumLock);
+			curLock.transform.Find("Open").gameObject.SetActive(true);
+			curLock.transform.Find("CloudAnim").gameObject.SetActive(false);
+			Destroy (this.gameObject);
 		}else if(NumLock<=lock1){
 			GameObject curLock=GameObject.Find("Lock_"+NumLock);
 			curLock.transform.Find("Open").gameObject.SetActive(true);

@@ -107,6 +107,10 @@ public class MapTests : GameTest
 		Load("map");
 		Assert.True(Shown("Lock_1/Open"));
 		Assert.Null(GameObject.Find("Padlock_1"));
+		Save(("LockNum", 7));
+		Load("map");
+		Assert.True(Shown("Lock_1/Open") && Shown("Lock_7/Open"));
+		Assert.Null(GameObject.Find("Padlock_1"));
 	}
 
 	[Fact]
