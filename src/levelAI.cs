@@ -80,7 +80,13 @@ public class levelAI : MonoBehaviour
 			return;
 		}
 		string tutName = "Tut_" + levelAI.currentLevel.ToString();
-		GameObject.Find("Center").transform.Find(tutName).gameObject.SetActive(false);
+		GameObject tut = GameObject.Find("Center").transform.Find(tutName).gameObject;
+		// A tap before onShowTut has shown the tutorial neither closes it nor marks it as seen.
+		if (!tut.activeSelf)
+		{
+			return;
+		}
+		tut.SetActive(false);
 		// The saved flag keeps onShowTut from showing this tutorial again.
 		PlayerPrefs.SetInt(tutName, 1);
 		PlayerPrefs.Save();
@@ -166,9 +172,9 @@ public class levelAI : MonoBehaviour
 	private void onKeyFlash()
 	{
 		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
-		// Uses k when the flash fires 0.3 s later, so two calls within that time both flash the
-		// newer key.
-		GameObject gameObject2 = GameObject.Find("key_" + this.k);
+		// Flashes fire in the order ShowKeys set them, one for each of keys 1 to 3.
+		this.kFlash++;
+		GameObject gameObject2 = GameObject.Find("key_" + this.kFlash);
 		Vector3 position = gameObject2.transform.position;
 		gameObject.transform.position = position;
 	}
@@ -205,7 +211,7 @@ public class levelAI : MonoBehaviour
 
 	private void Update()
 	{
-		// Any tap or click closes the current tutorial and marks it as seen.
+		// Any tap or click closes the shown tutorial and marks it as seen.
 		if (Input.GetMouseButtonUp(0))
 		{
 			this.onCloseTut();
@@ -240,6 +246,8 @@ public class levelAI : MonoBehaviour
 	private bool cloud;
 
 	private int k;
+
+	private int kFlash;
 
 	private GameObject scoreObj;
 }

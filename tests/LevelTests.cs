@@ -17,6 +17,7 @@ public class LevelTests : GameTest
 	{
 		Save(("SKeys", 2), ("LevelKey", 2), ("LevelCrown", 1));
 		Play(3, 0.1f);
+		Engine.Tap("fon");
 		Assert.Equal(0, Pref("SKeys"));
 		Assert.False(PlayerPrefs.HasKey("LevelKey") || PlayerPrefs.HasKey("LevelCrown"));
 		Assert.True(Shown("Center/LOADING") && Shown("Maska"));
