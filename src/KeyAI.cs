@@ -22,12 +22,11 @@ public class KeyAI : MonoBehaviour
 	{
 		if (bam.gameObject.name == "coins")
 		{
-			GameObject gameObject = GameObject.Find("music");
-			MusicAI musicAI = (MusicAI)gameObject.GetComponent("MusicAI");
+			GameObject music = GameObject.Find("music");
+			MusicAI musicAI = (MusicAI)music.GetComponent("MusicAI");
 			musicAI.onPlayKey();
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Poof"));
-			Vector3 position = base.gameObject.transform.position;
-			gameObject2.transform.position = position;
+			GameObject poof = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Poof"));
+			poof.transform.position = base.gameObject.transform.position;
 			// ShowKeys picks the slot from its own counter, not from key_num.
 			levelAI.instanse.ShowKeys();
 			levelAI.instanse.onGetNumKey();

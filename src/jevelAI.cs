@@ -21,36 +21,36 @@ public class jevelAI : MonoBehaviour
 		Vector3 position = base.transform.position;
 		// The shines are placed 0.1 further along z than the crown, so they sit behind it.
 		position.z += 0.1f;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("shine"));
-		gameObject.transform.position = position;
-		gameObject.transform.parent = base.gameObject.transform;
-		gameObject.name = "shine";
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("shine"));
-		gameObject2.transform.position = position;
-		gameObject2.transform.parent = base.gameObject.transform;
-		gameObject2.name = "shine";
+		GameObject shine = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("shine"));
+		shine.transform.position = position;
+		shine.transform.parent = base.gameObject.transform;
+		shine.name = "shine";
+		GameObject shine2 = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("shine"));
+		shine2.transform.position = position;
+		shine2.transform.parent = base.gameObject.transform;
+		shine2.name = "shine";
 		// Only the second shine gets bFirst set; the first keeps its prefab default.
-		otherAnim otherAnim = (otherAnim)gameObject2.GetComponent("otherAnim");
+		otherAnim otherAnim = (otherAnim)shine2.GetComponent("otherAnim");
 		otherAnim.bFirst = true;
-		this.poss = position;
+		this.shinePos = position;
 		base.Invoke("onAnimkor0", 0.3f);
 	}
 
 	private void onAnimkor0()
 	{
-		GameObject gameObject = GameObject.Find("Korona_a");
+		GameObject korona = GameObject.Find("Korona_a");
 		// The 0.65 s tween ends before onAnimKor runs at 0.8 s, so the crown is in place when it
 		// is hidden.
-		TweenPosition.Begin(gameObject.gameObject, 0.65f, this.poss);
-		TweenScale.Begin(gameObject.gameObject, 0.65f, new Vector3(4f, 4f, 1f));
+		TweenPosition.Begin(korona, 0.65f, this.shinePos);
+		TweenScale.Begin(korona, 0.65f, new Vector3(4f, 4f, 1f));
 		base.Invoke("onAnimKor", 0.8f);
 		base.Invoke("onPlayS", 0.4f);
 	}
 
 	private void onPlayS()
 	{
-		GameObject gameObject = GameObject.Find("music");
-		MusicAI musicAI = (MusicAI)gameObject.GetComponent("MusicAI");
+		GameObject music = GameObject.Find("music");
+		MusicAI musicAI = (MusicAI)music.GetComponent("MusicAI");
 		musicAI.onPlayGood();
 	}
 
@@ -60,13 +60,10 @@ public class jevelAI : MonoBehaviour
 		localScale.x = 1f;
 		localScale.y = 1f;
 		base.transform.localScale = localScale;
-		GameObject gameObject = GameObject.Find("Korona_a");
-		Vector3 position = gameObject.transform.position;
-		// Hides the same crown through Center's child path after its position is read above.
+		// Hides the HUD crown that onAnimkor0 flew here.
 		GameObject.Find("Center").transform.Find("Korona_a").gameObject.SetActive(false);
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
-		Vector3 position2 = base.transform.position;
-		gameObject2.transform.position = position2;
+		GameObject flash = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
+		flash.transform.position = base.transform.position;
 	}
 
 	private void Update()
@@ -77,14 +74,12 @@ public class jevelAI : MonoBehaviour
 	{
 		if (bam.gameObject.name == "coins")
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Poof"));
-			GameObject gameObject2 = GameObject.Find("Pod_Korona (2)");
-			Vector3 position = gameObject2.transform.position;
-			gameObject.transform.position = position;
+			GameObject poof = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Poof"));
+			poof.transform.position = GameObject.Find("Pod_Korona (2)").transform.position;
 			UnityEngine.Object.Destroy(base.gameObject);
 			levelAI.bJevel = true;
-			GameObject gameObject3 = GameObject.Find("music");
-			MusicAI musicAI = (MusicAI)gameObject3.GetComponent("MusicAI");
+			GameObject music = GameObject.Find("music");
+			MusicAI musicAI = (MusicAI)music.GetComponent("MusicAI");
 			musicAI.onPlayJevel();
 			// Saved per level, e.g. level 5 writes "5_crown" = 1.
 			PlayerPrefs.SetInt(levelAI.currentLevel.ToString() + "_crown", 1);
@@ -97,5 +92,5 @@ public class jevelAI : MonoBehaviour
 
 	private int level;
 
-	private Vector3 poss;
+	private Vector3 shinePos;
 }

@@ -97,10 +97,10 @@ public class levelAI : MonoBehaviour
 		Vector3 position = this.Cloud.transform.position;
 		// The first call only sets the flag. Later calls move the cloud to x = -80, and the x = 80
 		// set here is only logged.
-		if (!this.cloud)
+		if (!this.bCloud)
 		{
 			position.x = 80f;
-			this.cloud = true;
+			this.bCloud = true;
 		}
 		else
 		{
@@ -171,20 +171,16 @@ public class levelAI : MonoBehaviour
 
 	private void onKeyFlash()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
+		GameObject flash = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
 		// Flashes fire in the order ShowKeys set them, one for each of keys 1 to 3.
 		this.kFlash++;
-		GameObject gameObject2 = GameObject.Find("key_" + this.kFlash);
-		Vector3 position = gameObject2.transform.position;
-		gameObject.transform.position = position;
+		flash.transform.position = GameObject.Find("key_" + this.kFlash).transform.position;
 	}
 
 	private void onKoronaFlash()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
-		GameObject gameObject2 = GameObject.Find("Korona");
-		Vector3 position = gameObject2.transform.position;
-		gameObject.transform.position = position;
+		GameObject flash = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Flash"));
+		flash.transform.position = GameObject.Find("Korona").transform.position;
 	}
 
 	private void showRe()
@@ -220,8 +216,7 @@ public class levelAI : MonoBehaviour
 
 	private void onUnPause()
 	{
-		GameObject gameObject = GameObject.Find("pause");
-		gameObject.SendMessage("onUnPause");
+		GameObject.Find("pause").SendMessage("onUnPause");
 		Debug.Log("Touch");
 	}
 
@@ -243,7 +238,7 @@ public class levelAI : MonoBehaviour
 
 	private tk2dTextMesh txt;
 
-	private bool cloud;
+	private bool bCloud;
 
 	private int k;
 
