@@ -135,8 +135,8 @@ public class coinAI : MonoBehaviour
 
 			if (!levelAI.bJevel)
 			{
-				GameObject jeve = GameObject.Find("jevejC");
-				Destroy(jeve);
+				GameObject jevel = GameObject.Find("jevejC");
+				Destroy(jevel);
 			}
 
 			// Removing the collider and body stops this collision from repeating and ends stall
@@ -162,8 +162,8 @@ public class coinAI : MonoBehaviour
 		GameObject hero = GameObject.Find("hero_D");
 		Vector3 posHero = hero.transform.position;
 
-		GameObject gor = (GameObject)Instantiate(Resources.Load("boom_drakon"));
-		gor.transform.position = posHero;
+		GameObject boom = (GameObject)Instantiate(Resources.Load("boom_drakon"));
+		boom.transform.position = posHero;
 	}
 
 	private void onAnimLevComp()
@@ -220,7 +220,6 @@ public class coinAI : MonoBehaviour
 
 	private void onOpenEgg()
 	{
-		GameObject hero = GameObject.Find("hero");
 		Vector3 pos = gameObject.transform.position;
 		pos.z += 50;
 		gameObject.transform.position = pos;
@@ -230,7 +229,6 @@ public class coinAI : MonoBehaviour
 
 	private void getChild()
 	{
-		GameObject hero = GameObject.Find("hero");
 		Invoke("onLevelComplete", 2f);
 	}
 
@@ -294,9 +292,9 @@ public class coinAI : MonoBehaviour
 
 	private void onGameCompAnim()
 	{
-		GameObject jot = GameObject.Find("Center").transform.Find("ForGameComplete").gameObject;
+		GameObject gameComplete = GameObject.Find("Center").transform.Find("ForGameComplete").gameObject;
 		Debug.Log("GameComp");
-		jot.SetActive(true);
+		gameComplete.SetActive(true);
 	}
 
 	private void onAdsLevCompl()
@@ -325,13 +323,12 @@ public class coinAI : MonoBehaviour
 		if (PlayerPrefs.HasKey("LevelKey"))
 		{
 			keys = PlayerPrefs.GetInt("LevelKey");
-			int _keys = PlayerPrefs.GetInt("LevelKey_" + levelAI.currentLevel);
-			if (keys > _keys)
+			int bestKeys = PlayerPrefs.GetInt("LevelKey_" + levelAI.currentLevel);
+			if (keys > bestKeys)
 			{
 				PlayerPrefs.SetInt("LevelKey_" + levelAI.currentLevel, keys);
 
-				int _i = PlayerPrefs.GetInt("AllKeys");
-				PlayerPrefs.SetInt("AllKeys", (_i + (keys - _keys)));
+				PlayerPrefs.SetInt("AllKeys", (allKeys + (keys - bestKeys)));
 
 				PlayerPrefs.Save();
 			}
@@ -359,8 +356,8 @@ public class coinAI : MonoBehaviour
 
 		// LevFin_N is written after this check, so CountLevels counts each level once. aveLevel
 		// advances only when the finished level equals it.
-		int LeFi = PlayerPrefs.GetInt("LevFin_" + levelAI.currentLevel);
-		if (LeFi != 1)
+		int levFin = PlayerPrefs.GetInt("LevFin_" + levelAI.currentLevel);
+		if (levFin != 1)
 		{
 			PlayerPrefs.SetInt("CountLevels", (PlayerPrefs.GetInt("CountLevels") + 1));
 			PlayerPrefs.Save();
@@ -453,16 +450,16 @@ public class coinAI : MonoBehaviour
 
 		float s = 0;
 
-		GameObject[] goss = GameObject.FindGameObjectsWithTag("salut");
-		foreach (GameObject gosss in goss)
+		GameObject[] salutes = GameObject.FindGameObjectsWithTag("salut");
+		foreach (GameObject salute in salutes)
 		{
-			Vector3 crwpos = gosss.transform.position;
+			Vector3 salutePos = salute.transform.position;
 			// Moving to its own position acts as a timer, so each salut starts its animation 0.8 s
 			// after the one before.
-			iTween.MoveTo(gosss, iTween.Hash(new object[]
+			iTween.MoveTo(salute, iTween.Hash(new object[]
 				{
 					"position",
-					crwpos,
+					salutePos,
 					"time",
 					0.1f,
 					"delay",
@@ -472,7 +469,7 @@ public class coinAI : MonoBehaviour
 					"oncompletetarget",
 					gameObject,
 					"oncompleteparams",
-					gosss
+					salute
 				}));
 			s += 0.8f;
 		}
@@ -493,12 +490,11 @@ public class coinAI : MonoBehaviour
 			MusicAI musAI = (MusicAI)mus.GetComponent("MusicAI");
 			musAI.onPlayJevel();
 
-			GameObject score = GameObject.Find("scoreObj");
-			tk2dTextMesh scoreTMesh = (tk2dTextMesh)score.GetComponent("tk2dTextMesh");
+			GameObject scoreO = GameObject.Find("scoreObj");
+			tk2dTextMesh scoreTMesh = (tk2dTextMesh)scoreO.GetComponent("tk2dTextMesh");
 			scoreTMesh.text = ((levelAI.score) + 1000).ToString();
 			scoreTMesh.Commit();
 
-			GameObject scoreO = GameObject.Find("scoreObj");
 			GameObject jevej = GameObject.Find("jevejC");
 
 			iTween.ScaleTo(jevej, iTween.Hash(new object[]
