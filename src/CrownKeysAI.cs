@@ -19,7 +19,7 @@ public class CrownKeysAI : MonoBehaviour {
 	private  int l1;// начальный индекс открытия новых уровней 
 	private  int l2;// последний индекс открытия новых уровней 
 	/// <summary>
-	/// Unused by the shown code.
+	/// Unused.
 	/// </summary>
 	private int s;// значение для определения на какой пещере стоит этот замок 
 	// Use this for initialization
@@ -135,12 +135,12 @@ public class CrownKeysAI : MonoBehaviour {
 		if(l1 <= l2){
 			Debug.Log("loadParticle");
 			GameObject openPurticle=(GameObject)Instantiate(Resources.Load("OpenPurticle"));
-			GameObject test=GameObject.Find("btn"+l1);
-			test.transform.Find("CloudAnim").gameObject.SetActive(false);
-			test.GetComponent<tk2dButton>().enabled = true;
-			Vector3 level = test.gameObject.transform.position;
-			level.y +=5.5f;
-			openPurticle.transform.position = level;
+			GameObject btn=GameObject.Find("btn"+l1);
+			btn.transform.Find("CloudAnim").gameObject.SetActive(false);
+			btn.GetComponent<tk2dButton>().enabled = true;
+			Vector3 pos = btn.gameObject.transform.position;
+			pos.y +=5.5f;
+			openPurticle.transform.position = pos;
 			Debug.Log("l1 ="+l1);
 			Invoke("loadParticle",0.15f);
 		}
@@ -148,11 +148,11 @@ public class CrownKeysAI : MonoBehaviour {
 		// Lock 7 has no next lock and is destroyed at l1 == 40 instead.
 		if(l1 == l2+1 && lockNum != 7){
 			GameObject openPurticle=(GameObject)Instantiate(Resources.Load("OpenPurticle"));
-			GameObject keyvar =GameObject.Find("Lock_"+(lockNum+1));
-			keyvar.transform.Find("CloudAnim").gameObject.SetActive(false);
+			GameObject nextLock =GameObject.Find("Lock_"+(lockNum+1));
+			nextLock.transform.Find("CloudAnim").gameObject.SetActive(false);
 			Debug.Log("l ="+lockNum);
-			Vector3 level = keyvar.gameObject.transform.position;
-			openPurticle.transform.position = level;	
+			Vector3 pos = nextLock.gameObject.transform.position;
+			openPurticle.transform.position = pos;	
 			Debug.Log("ll =");
 			Destroy (this.gameObject);
 			mapAI.instanse.setActiveLevel();
@@ -164,19 +164,19 @@ public class CrownKeysAI : MonoBehaviour {
 	}
 	void particleOnLock(int l){
 		GameObject openPurticle=(GameObject)Instantiate(Resources.Load("OpenPurticle"));
-		GameObject keyvar =GameObject.Find("Lock_"+(l+1));
-		keyvar.transform.Find("CloudAnim").gameObject.SetActive(false);
+		GameObject nextLock =GameObject.Find("Lock_"+(l+1));
+		nextLock.transform.Find("CloudAnim").gameObject.SetActive(false);
 		Debug.Log("l ="+l);
-		Vector3 level = keyvar.gameObject.transform.position;
-		openPurticle.transform.position = level;	
+		Vector3 pos = nextLock.gameObject.transform.position;
+		openPurticle.transform.position = pos;	
 	}
 		
 	/// <summary>
 	/// The shortfall shown is keyToUnlock minus what is saved, e.g. 5 needed and 3 saved shows 2.
 	/// </summary>
 	void onOpenWin(){
-		GameObject win = GameObject.Find("Center");
-		win.transform.Find("window").gameObject.SetActive(true);
+		GameObject center = GameObject.Find("Center");
+		center.transform.Find("window").gameObject.SetActive(true);
 		GameObject up = GameObject.Find("UpRight");
 		up.transform.Find("Btn_Restore").gameObject.SetActive(true);
 		AdsAI.instanse.onCanVideo();
@@ -200,22 +200,22 @@ public class CrownKeysAI : MonoBehaviour {
 	/// lock is shown open.
 	/// </summary>
 	void CheckLocks(){
-		int lock1 = PlayerPrefs.GetInt("LockNum");
+		int lockNum = PlayerPrefs.GetInt("LockNum");
 		
-		if (lock1 >= 7) {
+		if (lockNum >= 7) {
 			
 			GameObject curLock=GameObject.Find("Lock_"+NumLock);
 			curLock.transform.Find("Open").gameObject.SetActive(true);
 			curLock.transform.Find("CloudAnim").gameObject.SetActive(false);
 			Destroy (this.gameObject);
-		}else if(NumLock<=lock1){
+		}else if(NumLock<=lockNum){
 			GameObject curLock=GameObject.Find("Lock_"+NumLock);
 			curLock.transform.Find("Open").gameObject.SetActive(true);
 			
-			// Clears clouds from lock 2 up to the next unopened lock, lock1+1.
-			for(int i=2;i<=lock1+1;i++){
-				GameObject level =GameObject.Find("Lock_"+i);
-				level.transform.Find("CloudAnim").gameObject.SetActive(false);
+			// Clears clouds from lock 2 up to the next unopened lock, lockNum+1.
+			for(int i=2;i<=lockNum+1;i++){
+				GameObject nextLock =GameObject.Find("Lock_"+i);
+				nextLock.transform.Find("CloudAnim").gameObject.SetActive(false);
 			}
 			
 			Destroy (this.gameObject);
