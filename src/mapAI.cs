@@ -20,7 +20,7 @@ public class mapAI : MonoBehaviour {
 		// The intro plays only on the first map visit. The flag is saved at once so it persists
 		// even if the session ends early.
 		if(!PlayerPrefs.HasKey("Intro")){
-			GameObject go = (GameObject)Instantiate(Resources.Load("Intro"));
+			Instantiate(Resources.Load("Intro"));
 			PlayerPrefs.SetInt("Intro", 1);
 			PlayerPrefs.Save ();
 		}
@@ -293,10 +293,10 @@ public class mapAI : MonoBehaviour {
 		GameObject goC = GameObject.Find("Center").transform.Find("Korona_F").gameObject;
 		goK.SetActive(true);
 		goC.SetActive(true);
-		Vector3 ov = GameObject.Find("CC").transform.Find("Korona").gameObject.transform.position;
+		Vector3 cv = GameObject.Find("CC").transform.Find("Korona").gameObject.transform.position;
 		Vector3 kv = GameObject.Find("CC").transform.Find("Key").gameObject.transform.position;
 		TweenPosition.Begin(goK.gameObject,0.8f,kv);
-		TweenPosition.Begin(goC.gameObject,0.8f,ov);
+		TweenPosition.Begin(goC.gameObject,0.8f,cv);
 		Invoke("onAnimF1",0.8f);
 	}
 	void onAnimF1(){
@@ -306,12 +306,12 @@ public class mapAI : MonoBehaviour {
 		goK.SetActive(false);
 		GameObject goC = GameObject.Find("Korona_F").gameObject;
 		goC.SetActive(false);
-		Vector3 ov = GameObject.Find("CC").transform.Find("Korona").gameObject.transform.position;
+		Vector3 cv = GameObject.Find("CC").transform.Find("Korona").gameObject.transform.position;
 		Vector3 kv = GameObject.Find("CC").transform.Find("Key").gameObject.transform.position;
 		
 		GameObject a = (GameObject)Instantiate (Resources.Load ("Flash"));
 		GameObject b = (GameObject)Instantiate (Resources.Load ("Flash"));
-		a.transform.position = ov;
+		a.transform.position = cv;
 		b.transform.position = kv;
 		TweenScale.Begin(TextKey.gameObject,0.2f,new Vector3(1.5f,1.5f,1));
 		TweenScale.Begin(TextCrown.gameObject,0.2f,new Vector3(1.5f,1.5f,1));

@@ -20,9 +20,9 @@ public class mapBtnAI : MonoBehaviour {
 			// islock is only cleared here, so levels above aveLevel keep their Inspector value.
 			if(alev>=level){islock = false;}
 			GameObject go = GameObject.Find("btn"+level).transform.Find("Number").gameObject; 
-			tk2dTextMesh tT = go.GetComponent<tk2dTextMesh>();
-			tT.text = level+"";
-			tT.Commit();
+			tk2dTextMesh number = go.GetComponent<tk2dTextMesh>();
+			number.text = level+"";
+			number.Commit();
 		}
 		// The final button is enabled only when CountLevels is exactly 40.
 		if (level == 41 && PlayerPrefs.GetInt ("CountLevels") == 40) {
@@ -152,7 +152,6 @@ public class mapBtnAI : MonoBehaviour {
 	void setKeyCrown(){
 		// LevelKey_{level} holds a key count of 1–3, while a crown is marked by the mere presence
 		// of {level}_crown_1.
-		int cr = PlayerPrefs.GetInt ("LevelCrown" + level);
 		int k = PlayerPrefs.GetInt ("LevelKey_" + level);
 		if (k != 0) {
 						onShowKeys (k);		
