@@ -6,9 +6,6 @@ using tk2dRuntime;
 public class HeroAI : MonoBehaviour {
 	GameObject castle ;
 	tk2dSpriteAnimator anim;
-	public HeroAI() {
-    }
-
     // Use this for initialization
     void Start() {
 		anim = (tk2dSpriteAnimator)gameObject.GetComponent("tk2dSpriteAnimator");

@@ -4,9 +4,6 @@ using UnityEngine;
 /// Breakable box: a click plays the crash animation and sound.
 /// </summary>
 public class destroyAI : MonoBehaviour {
-    public destroyAI() {
-    }
-
     void Start() {
     }
 
